@@ -79,10 +79,9 @@ public class Set
 	/// <param name="_id">_id.</param>
 	public void Carrega (int _id)
 	{
-		// XmlResolver is null so that loading does not resolve external entities or DTDs.
-		XmlDocument _xd = new XmlDocument ();
-		_xd.XmlResolver = null;
-		_xd.Load (Caminho);
+		// Read through XML, as SalvaSet writes it: under persistentDataPath and encrypted.
+		XML _xd = new XML (Caminho);
+		_xd.LoadDecrypt ();
 		// Looks the set up by its id child element. If no set matches, _node is null and the reads
 		// below throw.
 		XmlNode _node = _xd.SelectSingleNode(string.Format("/setPai/set[id={0}]", _id));
