@@ -135,7 +135,7 @@ public static class MatchScene
 	/// <summary>A racket on aSide (1 the player's, -1 the CPU's): a thin trigger box with its parts and the point the ball is served from.</summary>
 	static GameObject Racket(string name, string tag, int aSide)
 	{
-		GameObject racket = Box(name, tag, new Vector3(0, 0.25f, 1.6f * aSide), new Vector3(0.5f, 0.4f, 0.04f), true);
+		GameObject racket = Box(name, tag, new Vector3(0, 0.35f, 1.45f * aSide), new Vector3(0.5f, 0.8f, 0.04f), true);
 		Rigidbody body = racket.AddComponent<Rigidbody>();
 		body.isKinematic = true;
 		body.useGravity = false;
@@ -147,7 +147,7 @@ public static class MatchScene
 			child.transform.parent = racket.transform;
 			child.transform.position = racket.transform.position;
 		}
-		racket.transform.Find("inicial_point").position = racket.transform.position + new Vector3(0, 0.35f, -0.06f * aSide);
+		racket.transform.Find("inicial_point").position = racket.transform.position + new Vector3(0, 0.29f, -0.045f * aSide);
 		return racket;
 	}
 

@@ -65,7 +65,7 @@ public class Cpu : MonoBehaviour {
 		}
 	}
 
-	/// <summary>A second after the point starts it tosses the ball; the swing follows once the toss has dropped.</summary>
+	/// <summary>A second after the point starts it tosses the ball, then presses again to swing.</summary>
 	private void serve() {
 		if( stepService == 0 ){
 			timeService = Time.time;
@@ -78,7 +78,8 @@ public class Cpu : MonoBehaviour {
 			// Releasing ends the toss; the next press swings.
 			racket.beat( false );
 			stepService = 3;
-		}else if( stepService == 3 && Time.time > timeService + 1.35f ){
+		}else if( stepService == 3 ){
+			// Held from now on: the racket swings as soon as the toss window is over.
 			racket.beat( true );
 		}
 	}

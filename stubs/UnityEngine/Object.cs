@@ -45,7 +45,9 @@ namespace UnityEngine
 		{
 			this.name = name;
 			awoken = !Host.building;
-			transform = AddComponent<Transform>();
+			transform = new Transform();
+			transform.gameObjectValue = this;
+			components.Add(transform);
 			Host.scene.Add(this);
 		}
 

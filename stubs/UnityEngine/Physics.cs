@@ -12,7 +12,7 @@ namespace UnityEngine
 		public Vector3 velocity;
 		public bool useGravity = true, isKinematic;
 		public float mass = 1, sleepVelocity;
-		public float bounciness = 0.8f;
+		public float bounciness = 0.9f;
 		internal bool sleeping;
 		internal List<Collider> touching = new List<Collider>();
 
