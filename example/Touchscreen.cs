@@ -68,12 +68,12 @@ public static class Touchscreen
 			string label = (go.transform.parent != null ? go.transform.parent.gameObject.name + "/" : "") + go.name;
 			if (go.name == "ball" || go.name.StartsWith("racket_") && go.rigidbody != null)
 				s.AppendFormat("{0} at {1}\n", go.name, go.transform.position);
-			if (go.guiText != null && go.guiText.text != "")
+			if (go.guiText != null && go.guiText.text != "" && go.guiText.material.color.a > 0.01f)
 				s.AppendFormat("hud text {0}: \"{1}\"\n", label, go.guiText.text);
 			if (go.guiTexture != null && (go.guiTexture.texture != null || go.name == "status"))
 				s.AppendFormat("hud texture {0}: {1} {2}\n", label, go.guiTexture.texture == null ? "bar" : go.guiTexture.texture.name, go.guiTexture.pixelInset);
 		}
-		foreach (Host.Draw d in Host.draws) s.AppendFormat("gui {0} \"{1}\" {2}\n", d.kind, d.text, d.rect);
+		foreach (Host.Draw d in Host.draws) s.AppendFormat("gui {0} \"{1}\" {2}\n", d.kind, d.text.Replace("\n", "\\n"), d.rect);
 		return s.ToString();
 	}
 }
