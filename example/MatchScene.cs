@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using UnityEngine;
 
 /// <summary>
@@ -12,9 +11,6 @@ public static class MatchScene
 	/// <summary>Sets up the host and loads the scene.</summary>
 	public static void Start(string scene, bool android, int bestOf)
 	{
-		string root = AppContext.BaseDirectory;
-		while (root != null && !Directory.Exists(Path.Combine(root, "Resources"))) root = Path.GetDirectoryName(root);
-		Host.resourcesPath = Path.Combine(root ?? ".", "Resources");
 		Host.levels = new[] { "Menu", "Scene01", "Scene04" };
 		Host.platform = android ? RuntimePlatform.Android : RuntimePlatform.LinuxPlayer;
 		Host.sceneBuilder = Build;

@@ -17,7 +17,8 @@ namespace UnityEngine
 		public static string[] levels = new string[0];
 		public static RuntimePlatform platform = RuntimePlatform.LinuxPlayer;
 		public static string persistentDataPath = Path.Combine(Path.GetTempPath(), "game-data");
-		public static string resourcesPath = "Resources";
+		/// <summary>The project's Resources folder: the nearest one above the running program.</summary>
+		public static string resourcesPath = FindResources(AppContext.BaseDirectory);
 		public static Touch[] touches = new Touch[0];
 		public static List<KeyCode> keysDown = new List<KeyCode>();
 		/// <summary>What OnGUI drew in the last frame.</summary>
@@ -29,6 +30,12 @@ namespace UnityEngine
 		internal static string loadedLevelName = string.Empty, pendingLevel;
 		static float fixedAccumulator;
 		static Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+
+		static string FindResources(string folder)
+		{
+			while (folder != null && !Directory.Exists(Path.Combine(folder, "Resources"))) folder = Path.GetDirectoryName(folder);
+			return Path.Combine(folder ?? ".", "Resources");
+		}
 
 		public static IEnumerable<GameObject> objects { get { return scene.ToArray(); } }
 
