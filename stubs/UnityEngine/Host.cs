@@ -86,7 +86,7 @@ namespace UnityEngine
 			Broadcast("LateUpdate");
 			foreach (Pending p in invokes.ToArray())
 			{
-				if (p.due > Time.time || !invokes.Remove(p) || p.target.destroyed) continue;
+				if (p.due > Time.time || !invokes.Remove(p) || ((MonoBehaviour)p.target).gameObject.destroyed) continue;
 				Call((MonoBehaviour)p.target, p.method);
 			}
 			draws.Clear();

@@ -79,7 +79,7 @@ namespace UnityEngine
 				if (body.useGravity) body.velocity += gravity * dt;
 				// Small sub-steps, so a fast ball cannot jump over a thin racket or the net.
 				int n = 1 + (int)(body.velocity.magnitude * dt / step);
-				for (int i = 0; i < n && !body.destroyed && body.gameObject.activeInHierarchy; i++)
+				for (int i = 0; i < n && body.gameObject.activeInHierarchy; i++)
 				{
 					body.transform.position += body.velocity * (dt / n);
 					Contacts(body, colliders);
@@ -93,7 +93,7 @@ namespace UnityEngine
 			if (own == null || !own.enabled) return;
 			foreach (Collider other in colliders)
 			{
-				if (other.gameObject == body.gameObject || other.destroyed) continue;
+				if (other.gameObject == body.gameObject || !other.gameObject.activeInHierarchy) continue;
 				Bounds a = own.bounds, b = other.bounds;
 				bool was = body.touching.Contains(other);
 				bool solid = !other.isTrigger && !own.isTrigger;

@@ -12,7 +12,7 @@ namespace UnityEngine
 		public static float timeScale = 1f;
 		public static float fixedDeltaTime = 0.02f;
 		public static float time { get { return inFixed ? fixedTime : frameTime; } }
-		public static float deltaTime { get { return inFixed ? fixedDeltaTime * (timeScale > 0 ? 1 : 0) : frameDelta; } }
+		public static float deltaTime { get { return inFixed ? fixedDeltaTime : frameDelta; } }
 		public static float smoothDeltaTime { get { return deltaTime; } }
 		public static float realtimeSinceStartup { get { return realtime; } }
 	}
