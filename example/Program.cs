@@ -1,5 +1,4 @@
 using System;
-using UnityEngine;
 
 /// <summary>
 /// Starts the match scene and reads commands, one a line: press X Y, drag X Y, release, tap X Y,
