@@ -154,10 +154,11 @@ public class MatchTests
 		Touchscreen.Press(400, 300);
 		Touchscreen.Drag(400, 130);
 		Assert.True(Match.WaitFor(() => Host.objects.Any(g => g.name == "effect_trail(Clone)"), 0.5f));
-		Assert.Equal("ball", Match.Object("effect_trail(Clone)").transform.parent.gameObject.name);
+		GameObject trail = Match.Object("effect_trail(Clone)");
+		Assert.Equal("ball", trail.transform.parent.gameObject.name);
 		Touchscreen.Release();
 		Touchscreen.Wait(1.1f);
-		Assert.DoesNotContain(Host.objects, g => g.name == "effect_trail(Clone)");
+		Assert.DoesNotContain(trail, Host.objects);
 		Assert.Contains(Match.Find<AudioSource>("ball").played, c => c.name == "table");
 	}
 
