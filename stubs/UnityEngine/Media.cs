@@ -64,7 +64,7 @@ namespace UnityEngine
 		public Rect pixelInset;
 	}
 
-	public enum TextAnchor { UpperLeft, MiddleCenter }
+	public enum TextAnchor { MiddleCenter }
 
 	public class GUIStyleState
 	{
@@ -120,7 +120,6 @@ namespace UnityEngine
 		}
 
 		public static void Label(Rect position, string text, GUIStyle style) { Record("label", position, text); }
-		public static void Box(Rect position, string text) { Record("box", position, text); }
 		public static void DrawTexture(Rect position, Texture image)
 		{
 			Record("texture", position, image == null ? "(none)" : image.name);

@@ -41,7 +41,7 @@ namespace UnityEngine
 		public static int width = 800, height = 480;
 	}
 
-	public enum RuntimePlatform { LinuxPlayer, Android, IPhonePlayer }
+	public enum RuntimePlatform { LinuxPlayer, Android }
 
 	public static class Application
 	{
