@@ -133,15 +133,16 @@ namespace UnityEngine
 			foreach (MonoBehaviour c in Behaviours(true)) Call(c, method);
 		}
 
-		internal static void Broadcast(GameObject go, string method, bool children)
+		/// <summary>The message to the object and its active children.</summary>
+		internal static void Broadcast(GameObject go, string method)
 		{
-			foreach (Component c in go.components.ToArray()) if (c is MonoBehaviour) Call((MonoBehaviour)c, method);
-			if (children) foreach (Transform t in go.transform.children.ToArray()) if (t.gameObject.activeSelf) Broadcast(t.gameObject, method, true);
+			Send(go, method);
+			foreach (Transform t in go.transform.children.ToArray()) if (t.gameObject.activeSelf) Broadcast(t.gameObject, method);
 		}
 
-		internal static void Send(GameObject go, string method, object arg)
+		internal static void Send(GameObject go, string method, params object[] args)
 		{
-			foreach (Component c in go.components.ToArray()) if (c is MonoBehaviour) Call((MonoBehaviour)c, method, arg);
+			foreach (Component c in go.components.ToArray()) if (c is MonoBehaviour) Call((MonoBehaviour)c, method, args);
 		}
 
 		internal static void Wake(MonoBehaviour c, bool awake)

@@ -84,17 +84,14 @@ namespace UnityEngine
 		public void SetActive(bool value)
 		{
 			if (value == activeSelfValue) return;
-			if (!value) Host.Broadcast(this, "OnDisable", true);
+			if (!value) Host.Broadcast(this, "OnDisable");
 			activeSelfValue = value;
 			if (value) Host.WakeTree(this);
 		}
 
 		public bool active { get { return activeSelf; } set { SetActive(value); } }
 
-		public void SendMessage(string method)
-		{
-			foreach (Component c in components.ToArray()) if (c is MonoBehaviour) Host.Call((MonoBehaviour)c, method);
-		}
+		public void SendMessage(string method) { Host.Send(this, method); }
 
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
