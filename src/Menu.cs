@@ -6,15 +6,12 @@ using UnityEngine;
 /// </summary>
 public class Menu
 {
-	public int id;
-	public string name;
 	private Texture2D background;
 	private ArrayList items = new ArrayList();
 
+	/// <summary>aId and aName only label the menu for its caller; nothing reads them back.</summary>
 	public Menu( int aId, string aName, Texture2D aBackground )
 	{
-		id = aId;
-		name = aName;
 		background = aBackground;
 	}
 
