@@ -303,6 +303,8 @@ public class Racket
 				// Aims at where the ball will be 0.05 s ahead from its current velocity, not where
 				// it is now.
 				translatePositionY( racketPosition, futureBallY(0.05f, positionTargetRacket, xRigidbodyBall.velocity));// Move Y rotation
+				// The Lerps below start from these, so they keep the height just moved to.
+				racketPosition[1] = newRacketPostion[1] = xRigidbody.position.y;
 				
 				float pSide = racketRotationSide();
 				

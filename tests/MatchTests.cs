@@ -16,6 +16,18 @@ public class MatchTests
 	}
 
 	[Fact]
+	public void Holding_the_serve_swing_moves_the_racket_to_the_height_of_the_falling_ball()
+	{
+		Match.Play();
+		Rigidbody racket = Match.Object("racket_R").rigidbody;
+		float rest = racket.position.y;
+		Touchscreen.Tap(400, 300);
+		Touchscreen.Wait(0.05f);
+		Touchscreen.Press(400, 300);
+		Assert.True(Match.WaitFor(() => racket.position.y < rest - 0.05f, 0.4f));
+	}
+
+	[Fact]
 	public void The_cpu_returns_a_serve_that_bounces_on_its_half()
 	{
 		Match.Play();
