@@ -42,7 +42,8 @@ public class Player : MonoBehaviour {// Manages user actions with their racket a
 	private void createVibrate(){
 		if (Application.platform == RuntimePlatform.Android) {
 			AndroidJavaClass unityPlayer = new AndroidJavaClass ("com.unity3d.player.UnityPlayer");
-			vibrator = unityPlayer.GetStatic<AndroidJavaObject> ("currentActivity");
+			// The activity hands out Android's vibrator service, which has the vibrate method.
+			vibrator = unityPlayer.GetStatic<AndroidJavaObject> ("currentActivity").Call<AndroidJavaObject> ("getSystemService", "vibrator");
 		}
 	}
 	
@@ -152,7 +153,7 @@ public class Player : MonoBehaviour {// Manages user actions with their racket a
 		float timeVibrate = refForce;
 		timeVibrate *= 30;
 		timeVibrate = Mathf.Clamp((int)timeVibrate, 10, 30);
-		vibrator.Call ("Vibrate", (long) timeVibrate);
+		vibrator.Call ("vibrate", (long) timeVibrate);
 	}
 
 	public void hitTable()

@@ -186,7 +186,7 @@ public class MatchTests
 			Match.Serve();
 		}
 		finally { Console.SetOut(console); }
-		Assert.Matches(@"android: Vibrate\(\d+\)", output.ToString());
+		Assert.Matches(@"android: getSystemService\(vibrator\)(.|\n)*android: vibrate\(\d+\)", output.ToString());
 	}
 
 	[Fact]

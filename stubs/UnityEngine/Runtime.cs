@@ -86,6 +86,11 @@ namespace UnityEngine
 		{
 			Console.WriteLine("android: " + method + "(" + string.Join(", ", args) + ")");
 		}
+		public T Call<T>(string method, params object[] args)
+		{
+			Call(method, args);
+			return (T)Activator.CreateInstance(typeof(T), method);
+		}
 	}
 
 	public class AndroidJavaClass : AndroidJavaObject
