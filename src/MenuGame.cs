@@ -324,6 +324,8 @@ public class MenuGame: MonoBehaviour{
 	}
 
 	public void OnClickRematch(string aEvent){
+		// As when leaving to the menu, the reloaded scene must not call into this menu.
+		ItemMenu.playSound -= OnPlaySound;
 		start ();
 		// Time is restored before the current scene reloads for the same reason as leaving to the
 		// menu.

@@ -100,9 +100,15 @@ public class MenuTests
 		finally { Console.SetOut(console); }
 		Assert.Contains("android: openUrlOlympics()", output.ToString());
 		GameObject oldBall = Match.Object("ball");
+		AudioSource oldMenuSound = Match.Find<AudioSource>("MenuGame");
 		Match.TapText("Rematch");
 		Assert.Equal("Scene01", Application.loadedLevelName);
 		Assert.Equal(ControlGame.PeriodGame.pg_start, ControlGame.periodGame);
 		Assert.NotSame(oldBall, Match.Object("ball"));
+		int oldMenuPlays = oldMenuSound.played.Count;
+		Assert.True(Match.WaitFor(() => ControlGame.periodGame == ControlGame.PeriodGame.pg_play, 10));
+		Touchscreen.Back();
+		Match.TapText("Resume");
+		Assert.Equal(oldMenuPlays, oldMenuSound.played.Count);
 	}
 }
