@@ -162,7 +162,7 @@ public class Help : MonoBehaviour {
                                         Mathf.Lerp( imgfinger.getDimension().y, xMidlePoint.y - Screen.width * 0.15f, v ) );
                 Global.joystick.isFire = true;
                 Global.joystick.direction = 0;
-                Global.joystick.spin = 1;
+                Global.joystick.spin = -1;
                 Global.joystick.time = 1;
             }else{
             anim_manager.play( "moveSpin_top" );

@@ -76,6 +76,12 @@ public class MenuTests
 		foreach (string page in new[] { "BEAT AND SERVICE", "DIRECTION", "SIDESPIN", "TOPSPIN AND BACKSPIN" })
 		{
 			Assert.True(Match.Drawn(page), page);
+			if (page == "TOPSPIN AND BACKSPIN")
+			{
+				Assert.Equal(1f, Global.joystick.spin);
+				Touchscreen.Wait(2.5f);
+				Assert.Equal(-1f, Global.joystick.spin);
+			}
 			Touchscreen.Wait(0.8f);
 			Touchscreen.Tap(400, 400);
 			Touchscreen.Wait(0.02f);
