@@ -88,8 +88,8 @@ public static class MatchScene
 		cam.racket_player = racketR.transform;
 
 		GUIGame gui = new GameObject("GUI").AddComponent<GUIGame>();
-		gui.guiPoints_R = Hud("gui_points_R");
-		gui.guiPoints_L = Hud("gui_points_L");
+		gui.guiPoints_R = Hud("gui_points_R", new Vector3(0.1f, 0.9f, 0));
+		gui.guiPoints_L = Hud("gui_points_L", new Vector3(0.9f, 0.9f, 0));
 		gui.guiMessage = new GameObject("gui_message");
 		gui.guiMessage.AddComponent<GUITexture>();
 		gui.guiMessage.AddComponent<GUIText>();
@@ -161,9 +161,11 @@ public static class MatchScene
 		return Host.AsPrefab(effect);
 	}
 
-	static GameObject Hud(string name)
+	/// <summary>A score box, placed in the editor at a viewport position that GUIGame moves to the origin.</summary>
+	static GameObject Hud(string name, Vector3 position)
 	{
 		GameObject hud = new GameObject(name);
+		hud.transform.position = position;
 		GameObject points = new GameObject("flag_and_points");
 		points.AddComponent<GUIText>();
 		points.AddComponent<GUITexture>();

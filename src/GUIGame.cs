@@ -88,7 +88,7 @@ public class GUIGame : MonoBehaviour {
     private void loadElements(){
         //Position
         guiPoints_R.transform.position = Vector3.zero;
-        guiPoints_L.transform.localScale = Vector3.zero;
+        guiPoints_L.transform.position = Vector3.zero;
         transform.position = Vector3.zero;
         transform.localScale = Vector3.zero;
 

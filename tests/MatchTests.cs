@@ -137,6 +137,9 @@ public class MatchTests
 		Assert.Equal("Point lost", Match.Hud("gui_message", null));
 		Assert.Equal("1", Match.Hud("gui_points_L"));
 		Assert.Equal("Country_Flags/China", Match.Object("gui_points_L").transform.Find("flag_and_points").gameObject.guiTexture.texture.name);
+		// The pixel rects are laid out from the origin, where both score boxes are moved.
+		Assert.Equal(Vector3.zero, Match.Object("gui_points_L").transform.position);
+		Assert.Equal(Vector3.zero, Match.Object("gui_points_R").transform.position);
 	}
 
 	[Fact]
