@@ -282,8 +282,9 @@ public class Bola : MonoBehaviour {
 		}
 		
 		if (isEffectOn) {
-			// Each call schedules another turnOffEffect two seconds out, and earlier ones are not
-			// cancelled, so an older timer can end spin that a later hit started.
+			// Each call restarts the two seconds, so an older timer cannot end spin that a later
+			// hit started.
+			CancelInvoke("turnOffEffect");
 			Invoke("turnOffEffect", 2f);
 		}
 	}
@@ -336,8 +337,8 @@ public class Bola : MonoBehaviour {
 				float power = Mathf.Abs(directionSpin.x + directionSpin.y) * .5f;
 				GameObject myEffect = (GameObject)Instantiate(effect_trail);
 					Transform effectBallTrail = myEffect.transform.Find("effect_ball_trail");
-					effectBallTrail.particleEmitter.minEmission = 400 * power;
-					effectBallTrail.particleEmitter.maxEmission = 300 * power;
+					effectBallTrail.particleEmitter.minEmission = 300 * power;
+					effectBallTrail.particleEmitter.maxEmission = 400 * power;
 				
 				myEffect.transform.parent = transform;
 				myEffect.transform.localPosition = Vector3.zero;				

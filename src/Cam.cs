@@ -154,6 +154,7 @@ public class Cam : MonoBehaviour {
 	/// Plays with some interesting effects for the camera
 	public void SlowMotion() {
 		setSlowMotion(true);
+		CancelInvoke("offSlowMotion");
 		Invoke("offSlowMotion", 1f);
 	}
 	

@@ -134,6 +134,11 @@ namespace UnityEngine
 		{
 			Host.invokes.Add(new Host.Pending { target = this, method = method, due = Time.time + delay });
 		}
+
+		public void CancelInvoke(string method)
+		{
+			Host.invokes.RemoveAll(p => p.target == this && p.method == method);
+		}
 	}
 
 	/// <summary>Position and rotation relative to the parent; a child moves and turns with its parent. Scale is kept but does not enter the maths.</summary>
