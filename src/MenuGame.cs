@@ -334,8 +334,8 @@ public class MenuGame: MonoBehaviour{
 
 	public void OnClickRating(string aEvent){
 		// Android only: calls the named method on the current Unity activity.
-		AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-		AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
-		jo.Call("openUrlOlympics");
+		using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+		using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
+			jo.Call("openUrlOlympics");
 	}
 }

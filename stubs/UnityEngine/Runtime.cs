@@ -73,7 +73,7 @@ namespace UnityEngine
 		public static float Range(float min, float max) { return min + (max - min) * value; }
 	}
 
-	public class AndroidJavaObject
+	public class AndroidJavaObject : IDisposable
 	{
 		protected string javaName;
 		public AndroidJavaObject(string name) { javaName = name; }
@@ -91,6 +91,7 @@ namespace UnityEngine
 			Call(method, args);
 			return (T)Activator.CreateInstance(typeof(T), method);
 		}
+		public void Dispose() { }
 	}
 
 	public class AndroidJavaClass : AndroidJavaObject
