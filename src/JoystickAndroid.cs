@@ -68,8 +68,11 @@ public class JoystickAndroid : MonoBehaviour {
                     xFingerId = t.fingerId;
                 }
                 
-                xPosFin = t.position;
-                xTimeFin = Time.time;
+                // Only the finger that started the drag moves its end point.
+                if( xFingerId == t.fingerId ){
+                    xPosFin = t.position;
+                    xTimeFin = Time.time;
+                }
                 
             }
 
