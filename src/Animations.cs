@@ -16,7 +16,7 @@ public class AnimManager
 	
 	public void Add( string aName, float aDuration, Animations.TypeAnimation aMode )
 	{
-		flist.Add(new Animations(aName, aDuration, (Animations.TypeAnimation)aMode));
+		flist.Add(new Animations(aName, aDuration, aMode));
 	}
 	public void play( string aName )
 	{
