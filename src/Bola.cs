@@ -148,9 +148,9 @@ public class Bola : MonoBehaviour {
 		
 		if (collision.gameObject.CompareTag("Table_R") || collision.gameObject.CompareTag("Table_L")) {
 			
-			int side = -1;
+			int side = Global.side_left;
 			if (collision.gameObject.CompareTag("Table_R")) {
-				side = 1;
+				side = Global.side_right;
 			}
 				
 			// The right table half reports side 1 and the left half reports -1.
@@ -178,14 +178,14 @@ public class Bola : MonoBehaviour {
 		if (other.gameObject.CompareTag("Racket_R") || other.gameObject.CompareTag("Racket_L")) {
 			
 			
-			int side = -1;
+			int side = Global.side_left;
 			if (other.gameObject.CompareTag("Racket_R")) {
-				side = 1;
+				side = Global.side_right;
 			}
 			
 			// beforeCollisionBall runs before the hit is recorded and collisionBall after it, so
 			// each racket sees the state on both sides of the hit.
-			if (side == 1) {
+			if (side == Global.side_right) {
 				RacketObject_R.beforeCollisionBall();
 			}
 			else {
@@ -199,7 +199,7 @@ public class Bola : MonoBehaviour {
 				OnCollision(other.gameObject.tag, true);
 			}
 			
-			if (side == 1) {
+			if (side == Global.side_right) {
 				RacketObject_R.collisionBall();	
 			}
 			else {
@@ -322,7 +322,7 @@ public class Bola : MonoBehaviour {
 	
 	private void floorEffect(string aTag) {
 		if (isScene_Glow && aTag.Equals("floor")) {
-			GameObject floorEffect = (GameObject) Instantiate(effect_floor, xTransformBall.position, xTransformBall.rotation);
+			Instantiate(effect_floor, xTransformBall.position, xTransformBall.rotation);
 		}
 	}
 	
@@ -364,7 +364,7 @@ public class Bola : MonoBehaviour {
 		
 		
 		// The hit flash is shown only for hard hits by the right racket.
-		if (Player.refForce > 0.85f && aSide == 1) {
+		if (Player.refForce > 0.85f && aSide == Global.side_right) {
 			GameObject beat = (GameObject) Instantiate(effect_beat, xTransformBall.position, xTransformBall.rotation);
 			// Dividing refForce by 10 and clamping to 0.005 to 0.02 sets the particle size of the
 			// hit flash.
