@@ -45,8 +45,7 @@ public class Cam : MonoBehaviour {
 	
 	/// Start is called just before any of the Update methods is called the first time.
 	void Start () {
-		Player aux = (Player) racket_player.GetComponent("Player");
-		racket = aux.racket;
+		racket = ((Player) racket_player.GetComponent("Player")).racket;
 		
 		
 		xTransform = transform;
