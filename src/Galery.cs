@@ -51,9 +51,9 @@ public static class Galery
 		XML xml = new XML("/galery.bin");
 		xml.LoadDecrypt();
 		// Expects a root element named galery; a file without it makes [0] fail.
-		XmlNode galey = ((XmlNode)xml).SelectNodes("/galery")[0];
+		XmlNode galery = xml.SelectNodes("/galery")[0];
 		
-		foreach (XmlNode team in galey.ChildNodes){
+		foreach (XmlNode team in galery.ChildNodes){
 			// The element name is the team key, so a team name must be a valid XML element name.
 			Team teamObject = Team.loadTeam(team.Name);
 			
@@ -105,7 +105,7 @@ public static class Galery
 			galery.AppendChild(node);
 		}
 		
-		((XmlNode)xml).AppendChild(galery);
+		xml.AppendChild(galery);
 		
 		xml.SaveEncrypt();
 	}
