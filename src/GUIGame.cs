@@ -81,7 +81,7 @@ public class GUIGame : MonoBehaviour {
 
         // Kept so the message text colour can be faded frame by frame; the animations write to
         // this material, not to a per-call copy.
-        mat_text_message =  text_message.guiText.material;
+        mat_text_message =  text_message.material;
 	}
 
     //Load elements
@@ -229,7 +229,7 @@ public class GUIGame : MonoBehaviour {
 
         //Bg messages
         Rect     pixelInsetNew = new Rect( 0, 0, 0, 0);
-        Rect     pixelMsg = text_message.guiText.GetScreenRect();
+        Rect     pixelMsg = text_message.GetScreenRect();
         Vector2  posMsg = new Vector2( 0f, 0f );
 
         pixelInsetNew.width = Screen.width * 0.8f;
@@ -348,7 +348,7 @@ public class GUIGame : MonoBehaviour {
         text_message.text = message;
         // The text must be assigned first; the screen rect is measured from the new string to
         // centre it.
-        Rect     pixelMsg = text_message.guiText.GetScreenRect();
+        Rect     pixelMsg = text_message.GetScreenRect();
         Vector2  posMsg = new Vector2( 0f, 0f );
 
         posMsg.x = ( Screen.width * 0.5f ) - ( pixelMsg.width * 0.5f );
