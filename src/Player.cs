@@ -132,8 +132,7 @@ public class Player : MonoBehaviour {// Manages user actions with their racket a
 		racket.collisionBall ();
 		// refForce must already be set by beforeCollisionBall. Hits above 85% of the maximum force
 		// trigger slow motion.
-		float force = refForce;
-		if(force > 0.85f)
+		if(refForce > 0.85f)
 			camera.SlowMotion ();
 		if(Config.vibrate == 1)
 			if (Application.platform == RuntimePlatform.Android) {
@@ -181,11 +180,11 @@ public class Player : MonoBehaviour {// Manages user actions with their racket a
 	{
 		// Speed is min plus range times (defence+2)/10, capped at max. E.g. defence 5 gives 70% of
 		// the range, and 8 or more gives max.
-		float aux = this.racket.getSpeedMax () - this.racket.getSpeedMin ();
+		float speedRange = this.racket.getSpeedMax () - this.racket.getSpeedMin ();
 		aDefense = aDefense  + 2;
 		if(aDefense > 10)
 			aDefense = 10;
-		this.racket.setSpeed (this.racket.getSpeedMin () + (aux * aDefense / 10));
+		this.racket.setSpeed (this.racket.getSpeedMin () + (speedRange * aDefense / 10));
 	}
 	
 	public void setCanBeat(bool aValue) 
