@@ -92,7 +92,7 @@ public class Racket
 		xRigidbody = aRacket.rigidbody;
 		inicial_point_racket = aInicial_point_racket;
 		
-		if (aSide == 1){
+		if (aSide == Global.side_right){
 			// Point on the edge of the side bound nearest the net, where z crosses between halves;
 			// which edge depends on side.
 			midle_point_table = new Vector3( aBoundSideTable.collider.bounds.center.x, aBoundSideTable.collider.bounds.center.y, aBoundSideTable.collider.bounds.center.z - aBoundSideTable.collider.bounds.extents.z);
@@ -146,8 +146,7 @@ public class Racket
 		setService(false);
 		setCanMove(true);
 		xTransform.position = inicial_point_racket.position;
-		// Builds a copy from the components of the stored rest pose.
-		xTransform.rotation = new Quaternion( rotationOLD.x, rotationOLD.y, rotationOLD.z, rotationOLD.w);
+		xTransform.rotation = rotationOLD;
 		setIsServed(false);
 		setIsFollowing(false);
 		setKickedInSide(false);
@@ -524,8 +523,7 @@ public class Racket
 	private float calculateforceService()
 	{	
 		// Serve force is fixed at 40% of the range above minimum: 1.8 + 0.4 × 5.7 = 4.08.
-		float result = getForceMax() - getForceMin();
-		float percent = result;
+		float percent = getForceMax() - getForceMin();
 		
 		percent*= 0.4f;
 		
@@ -652,7 +650,7 @@ public class Racket
 		xRigidbodyBall.Sleep();
 		
 		xTransformBall.parent = racket.transform;
-		xTransformBall.localPosition = ((Component)inicial_point).transform.localPosition;
+		xTransformBall.localPosition = inicial_point.localPosition;
 	}
 	
 	public void setService(bool aIsServing)
