@@ -259,9 +259,9 @@ public class Help : MonoBehaviour {
             anim_manager.play( "press_off" );
         }else if( aValue == 1 ){
 
-            string  text2 = "DIRECTION:\nDrag/Pull your finger to the right or to the left to indicate\n the direction of the ball.";
-            Vector2   vMsg2 = MenuUtils.calculateFont( text2, "LabelMessage" );
-            lblHead.configureGUI( new Rect( Screen.width * 0.5f - vMsg2.x * 0.5f, Screen.height * 0.1f, vMsg2.x, vMsg2.y ), text2, MenuUtils.getSkin().GetStyle( "LabelMessage" ) );
+            string  text = "DIRECTION:\nDrag/Pull your finger to the right or to the left to indicate\n the direction of the ball.";
+            Vector2   vMsg = MenuUtils.calculateFont( text, "LabelMessage" );
+            lblHead.configureGUI( new Rect( Screen.width * 0.5f - vMsg.x * 0.5f, Screen.height * 0.1f, vMsg.x, vMsg.y ), text, MenuUtils.getSkin().GetStyle( "LabelMessage" ) );
 
             imgfinger.setDimension( xMidlePoint.x,
                                     xMidlePoint.y );
@@ -270,9 +270,9 @@ public class Help : MonoBehaviour {
             anim_manager.play( "move_left" );
         }else if( aValue == 2 ){
 
-            string  text3 = "SIDESPIN:\nDrag your finger in diagonal movements to make sidespin.";
-            Vector2   vMsg3 = MenuUtils.calculateFont( text3, "LabelMessage" );
-            lblHead.configureGUI( new Rect( Screen.width * 0.5f - vMsg3.x * 0.5f, Screen.height * 0.1f, vMsg3.x, vMsg3.y ), text3, MenuUtils.getSkin().GetStyle( "LabelMessage" ) );
+            string  text = "SIDESPIN:\nDrag your finger in diagonal movements to make sidespin.";
+            Vector2   vMsg = MenuUtils.calculateFont( text, "LabelMessage" );
+            lblHead.configureGUI( new Rect( Screen.width * 0.5f - vMsg.x * 0.5f, Screen.height * 0.1f, vMsg.x, vMsg.y ), text, MenuUtils.getSkin().GetStyle( "LabelMessage" ) );
 
             imgfinger.setDimension( xMidlePoint.x,
                                     xMidlePoint.y );
@@ -283,9 +283,9 @@ public class Help : MonoBehaviour {
             anim_manager.play( "moveSpin_right_midle" );
 
         }else if( aValue == 3 ){
-            string  text4 = "TOPSPIN AND BACKSPIN:\n ...Or drag up or down to make topspin and backspin.";
-            Vector2   vMsg4 = MenuUtils.calculateFont( text4, "LabelMessage" );
-            lblHead.configureGUI( new Rect( Screen.width * 0.5f - vMsg4.x * 0.5f, Screen.height * 0.1f, vMsg4.x, vMsg4.y ), text4, MenuUtils.getSkin().GetStyle( "LabelMessage" ) );
+            string  text = "TOPSPIN AND BACKSPIN:\n ...Or drag up or down to make topspin and backspin.";
+            Vector2   vMsg = MenuUtils.calculateFont( text, "LabelMessage" );
+            lblHead.configureGUI( new Rect( Screen.width * 0.5f - vMsg.x * 0.5f, Screen.height * 0.1f, vMsg.x, vMsg.y ), text, MenuUtils.getSkin().GetStyle( "LabelMessage" ) );
 
             imgfinger.setDimension( xMidlePoint.x,
                                     xMidlePoint.y );
