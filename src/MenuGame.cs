@@ -132,10 +132,10 @@ public class MenuGame: MonoBehaviour{
 			}
 		}
 
-		var rect1 = new Rect (0, 0, Screen.width, Screen.height);
+		var screenRect = new Rect (0, 0, Screen.width, Screen.height);
 		// Centred on the full screen, first horizontally and then vertically.
-		layout.Align (MenuLayout.TypeAlign.ta_horizontal, rect1);
-		layout.Align (MenuLayout.TypeAlign.ta_vertical, rect1, false);
+		layout.Align (MenuLayout.TypeAlign.ta_horizontal, screenRect);
+		layout.Align (MenuLayout.TypeAlign.ta_vertical, screenRect, false);
 
 		//Score
 		if(scoring != null)
