@@ -115,7 +115,6 @@ namespace UnityEngine
 		public Collider collider { get { return gameObjectValue.collider; } }
 		public Renderer renderer { get { return gameObjectValue.renderer; } }
 		public AudioSource audio { get { return gameObjectValue.audio; } }
-		public GUITexture guiTexture { get { return gameObjectValue.guiTexture; } }
 		public ParticleEmitter particleEmitter { get { return gameObjectValue.particleEmitter; } }
 	}
 
